@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HeyzapLeaderboard : MonoBehaviour
+{
+    /// <summary>
+    /// Called by the UI click message. The editor returns early and never calls the SDK.
+    /// </summary>
+    void OnClick()
+    {
+        if(Application.isEditor) { return; }
+
+        HeyzapLib.showLeaderboards();
+    }
+}
