@@ -778,9 +778,9 @@ public class MainMenuCameraScript : MonoBehaviour
 		if( creditsShownFromLevelSelect )
 		{
 			Vector3 pos2 = statLevelSelectMenu.position;
-        	// Going back to level select puts the menu at the off-screen Z, 850, not the on-screen
-        	// -138.
-        	pos2.z = LEVEL_SELECT_SCREEN_OFFSCREEN_Z;
+        	// Going back to level select puts the menu at the on-screen Z, -138, as
+        	// ShowLevelSelectScreen does.
+        	pos2.z = LEVEL_SELECT_SCREEN_ONSCREEN_Z;
         	statLevelSelectMenu.position = pos2;
 		}
 		else
