@@ -19,6 +19,6 @@ public class LoadingTips : MonoBehaviour
     public static void ShowNextTip()
     {
         current.GetComponent<UILabel>().text = current.Tips[nextTip % current.Tips.Length];
-        nextTip = (nextTip + 1) % current.Tips.Length;
+        nextTip++;
     }
 }

@@ -31,6 +31,32 @@ public class GameplayTests : GameTest
         Assert.Equal(1, Unlocked("h44"));
     }
 
+    [Theory]
+    [InlineData("CarSmashed", 100, "h4r")]
+    [InlineData("VehicleSmashed", 150, "Ra2")]
+    [InlineData("CopPeppered", 50, "h4G")]
+    [InlineData("CopKilled", 2000, "h42")]
+    [InlineData("FoodFullHeal", 5, "Rar")]
+    [InlineData("MagnetronVehicleSmashed", 20, "RaK")]
+    [InlineData("DonutEaten", 100, "RaR")]
+    [InlineData("LimoSmashed", 30, "RaM")]
+    [InlineData("FlipCopCar", 20, "Ra9")]
+    [InlineData("PersonSmashedInAir", 200, "RaV")]
+    [InlineData("SportsCarSmashed", 5, "Rai")]
+    [InlineData("SupertankKilled", 2, "Raf")]
+    [InlineData("AddBatteryPersonKill", 50, "Ra8")]
+    public void Achievements_EachCounterReportsAtItsThreshold(string gameEvent, int threshold, string id)
+    {
+        Action happen = gameEvent == "CopPeppered" ? () => AchievementHelper.CopKilled(true)
+            : gameEvent == "CopKilled" ? () => AchievementHelper.CopKilled(false)
+            : gameEvent == "AddBatteryPersonKill" ? () => AchievementHelper.AddBatteryPersonKill(1)
+            : (Action)Delegate.CreateDelegate(typeof(Action), typeof(AchievementHelper), gameEvent);
+        Repeat(threshold - 1, happen);
+        Assert.Equal(0, Unlocked(id));
+        happen();
+        Assert.Equal(1, Unlocked(id));
+    }
+
     [Fact]
     public void Achievements_TiersReportTheHighestReached()
     {
