@@ -59,8 +59,8 @@ public static class Scenes
         tip.AddComponent<UILabel>();
         tip.AddComponent<LoadingTips>().Tips = new[] { "TIP: SMASH SUITS FOR CASH.", "TIP: EAT FOOD TO HEAL.", "TIP: FLIP COP CARS." };
 
-        Add("score_scroller", null, 0, 0, 0).AddComponent<Renderer>();
-        menu.ScoreScroller = GameObject.Find("score_scroller").transform;
+        menu.ScoreScroller = Add("score_scroller", null, 0, 0, 0).transform;
+        menu.ScoreScroller.gameObject.AddComponent<Renderer>();
 
         menu.StoryboardHolder = Add("storyboard", null, 0, -150, 0).transform;
         Transform portraits = Add("portraits_holder", menu.StoryboardHolder, 0, 0, 0).transform;

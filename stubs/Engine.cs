@@ -56,7 +56,7 @@ namespace UnityEngine
             {
                 Time.time += FrameSeconds * Time.timeScale;
                 Time.realtimeSinceStartup += FrameSeconds;
-                GameObject[] live = objects.FindAll(o => o.activeInHierarchy).ToArray();
+                List<GameObject> live = objects.FindAll(o => o.activeInHierarchy);
                 foreach (GameObject o in live)
                 {
                     foreach (Component c in o.components)
