@@ -78,6 +78,9 @@ public static class Program
         Show("time scale, game time moved, animation normalized time", Time.timeScale + ", " + (Time.time - gameTime) + ", " + Get<Animation>("tutorial_hand")["tutorial_point"].normalizedTime);
         hand.StopAnimation();
         Show("animation playing after StopAnimation", Get<Animation>("tutorial_hand").isPlaying);
+        hand.PlayAnimation("tutorial_point");
+        GameObject.Find("tutorial_hand").SendMessage("OnDespawned");
+        Show("animation playing after the pool's OnDespawned", Get<Animation>("tutorial_hand").isPlaying);
 
         Step("The unpause, check-in, leaderboard and More Games buttons clicked");
         PauseIcon.InsidePauseIcon = true;
@@ -139,6 +142,15 @@ public static class Program
         Engine.Frame();
         Show("storyboard y, level select z, score scroller shown", Pos("storyboard").y + ", " + Pos("level_select_menu").z + ", " + Get<Renderer>("score_scroller").enabled);
         Show("music playing", Music());
+
+        Step("Level select's back button, then level select again");
+        MainMenuCameraScript.HideLevelSelectScreen();
+        Engine.Frame();
+        Show("main menu, level select z, music playing", Pos("main_menu") + ", " + Pos("level_select_menu").z + ", " + Music());
+        MainMenuCameraScript.ShowCinematic();
+        MainMenuCameraScript.FinishCinematic();
+        Engine.Frame();
+        Show("level select z, music playing", Pos("level_select_menu").z + ", " + Music());
 
         Step("Wall St. Station selected");
         MainMenuCameraScript.SetSelectedLevel(LevelSettings.GameLevel.OWS);

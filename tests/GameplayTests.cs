@@ -246,7 +246,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void ZeroAnimation_AdvancesInRealTimeWhilePaused_StopAnimationStopsIt()
+    public void ZeroAnimation_AdvancesInRealTimeWhilePaused_StopAnimationAndOnDespawnedStopIt()
     {
         Time.timeScale = 0f;
         ZeroAnimation hand = Get<ZeroAnimation>("tutorial_hand");
@@ -264,6 +264,10 @@ public class GameplayTests : GameTest
         Engine.Frame(10);
         Assert.False(Get<Animation>("tutorial_hand").isPlaying);
         Assert.Equal(0f, state.normalizedTime);
+
+        hand.PlayAnimation("tutorial_point");
+        GameObject.Find("tutorial_hand").SendMessage("OnDespawned");
+        Assert.False(Get<Animation>("tutorial_hand").isPlaying);
     }
 
     [Fact]

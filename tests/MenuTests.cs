@@ -222,6 +222,22 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void LevelSelectBack_PutsTheMainMenuBack_AndTheIntroMusicOnTheNextFixedStep()
+    {
+        LevelSettings.ZucottiHighScore = 1;
+        Scenes.LoadMainMenu();
+        MainMenuCameraScript.ShowCinematic();
+        MainMenuCameraScript.FinishCinematic();
+        Engine.Frame();
+        MainMenuCameraScript.HideLevelSelectScreen();
+        Assert.Equal(0f, Pos("main_menu").x);
+        Assert.Equal(850f, Pos("level_select_menu").z);
+        Assert.Equal("level_select_music", Music());
+        Engine.Frame();
+        Assert.Equal("menu_music_start", Music());
+    }
+
+    [Fact]
     public void Options_ClosingPutsBackTheScreenItWasOpenedFrom()
     {
         Scenes.LoadMainMenu();
