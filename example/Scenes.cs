@@ -25,7 +25,7 @@ public static class Scenes
         menu.MainMenu = Add("main_menu", null, 0, 0, 0).transform;
         Add("button_playoffline", menu.MainMenu, 0, -100, 0);
         Add("button_fblogin", menu.MainMenu, 0, -200, 0);
-        menu.PlayOfflineMenu = Add("play_offline_menu", null, 1001, 0, 850).transform;
+        menu.PlayOfflineMenu = Add("play_offline_menu", null, 0, 0, 850).transform;
 
         menu.LevelSelectMenu = Add("level_select_menu", null, 0, 0, 850).transform;
         Transform bottom = Add("ui_bg_bottom", menu.LevelSelectMenu, 0, 0, 0).transform;

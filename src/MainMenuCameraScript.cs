@@ -142,6 +142,7 @@ public class MainMenuCameraScript : MonoBehaviour
 	private static Vector3 offlineOnscreenPos;
 	private static Transform statMainMenu;
 	private static Transform statLevelSelectMenu;
+	private static Vector3 levelSelectMenuPos;
 	private static AudioClip statLevelSelectMusic;
 	private static Transform statFiveStarRatingPopup;
 	private static bool creditsShownFromLevelSelect;
@@ -760,6 +761,7 @@ public class MainMenuCameraScript : MonoBehaviour
 		{
 			// Moves the level select menu to the offline on-screen spot, which is 1001 units left
 			// of the offline menu, so it is moved aside while Options shows.
+			levelSelectMenuPos = statLevelSelectMenu.position;
 			statLevelSelectMenu.position = offlineOnscreenPos;
 		}
 		else
@@ -777,9 +779,9 @@ public class MainMenuCameraScript : MonoBehaviour
     {
 		if( creditsShownFromLevelSelect )
 		{
-			Vector3 pos2 = statLevelSelectMenu.position;
-        	// Going back to level select puts the menu at the on-screen Z, -138, as
-        	// ShowLevelSelectScreen does.
+			Vector3 pos2 = levelSelectMenuPos;
+        	// Going back to level select puts the menu back where ShowOptionsScreen found it, at
+        	// the on-screen Z, -138, as ShowLevelSelectScreen does.
         	pos2.z = LEVEL_SELECT_SCREEN_ONSCREEN_Z;
         	statLevelSelectMenu.position = pos2;
 		}

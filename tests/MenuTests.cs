@@ -252,7 +252,7 @@ public class MenuTests : GameTest
         MainMenuCameraScript.ShowOptionsScreen(true);
         Assert.Equal(850f, Pos("level_select_menu").z);
         MainMenuCameraScript.HideOptionsScreen();
-        Assert.Equal(-138f, Pos("level_select_menu").z);
+        Assert.Equal("(0, 0, -138)", Pos("level_select_menu").ToString());
         Assert.Equal(-1000f, Pos("main_menu").x);
     }
 
