@@ -145,7 +145,7 @@ public class MainMenuCameraScript : MonoBehaviour
 	private static Vector3 levelSelectMenuPos;
 	private static AudioClip statLevelSelectMusic;
 	private static Transform statFiveStarRatingPopup;
-	private static bool creditsShownFromLevelSelect;
+	private static bool optionsShownFromLevelSelect;
 	private static MusicChangeStatus musicChangeStatus;
 	private static Transform statLoadingScreenHolder;
 	private static Transform statScoreScroller;
@@ -303,7 +303,7 @@ public class MainMenuCameraScript : MonoBehaviour
 		creditsPanel = (UIPanel) CreditsMenu.GetComponent( typeof( UIPanel ) );
         creditsText = creditsPanel.transform.FindChild( "credits_full_text" ).GetComponent<UILabel>();
         creditsAnim = Camera.mainCamera.GetComponent<Animation>();
-        creditsShownFromLevelSelect = false;
+        optionsShownFromLevelSelect = false;
 		
 		storyboardStep = StoryBoardStep.None;
         Transform portraitsHolder = StoryboardHolder.FindChild( "portraits_holder" );
@@ -479,16 +479,16 @@ public class MainMenuCameraScript : MonoBehaviour
     {
         // A null high score means the level was never finished; ShowUnlockedLevel shows such a
         // level as unlocked but not cleared.
-        int? galaxyHighscore = LevelSettings.ZucottiHighScore;
-        int? businessHighscore = LevelSettings.OwsHighScore;
-        int? marketHighscore = LevelSettings.NyseHighScore;
+        int? zucottiHighscore = LevelSettings.ZucottiHighScore;
+        int? owsHighscore = LevelSettings.OwsHighScore;
+        int? nyseHighscore = LevelSettings.NyseHighScore;
         int levels3Starred = 0;
 		
         // Zucati is always shown as unlocked; only OWS and NYSE check an unlock flag.
-        ShowUnlockedLevel( galaxyHighscore, LevelSettings.GameLevel.Zucati, ref levels3Starred );
+        ShowUnlockedLevel( zucottiHighscore, LevelSettings.GameLevel.Zucati, ref levels3Starred );
         if( LevelSettings.OWSUnlocked )
         {
-            ShowUnlockedLevel( businessHighscore, LevelSettings.GameLevel.OWS, ref levels3Starred );
+            ShowUnlockedLevel( owsHighscore, LevelSettings.GameLevel.OWS, ref levels3Starred );
         }
         else
         {
@@ -496,7 +496,7 @@ public class MainMenuCameraScript : MonoBehaviour
         }
         if( LevelSettings.NYSEUnlocked )
         {
-            ShowUnlockedLevel( marketHighscore, LevelSettings.GameLevel.NYSE, ref levels3Starred );
+            ShowUnlockedLevel( nyseHighscore, LevelSettings.GameLevel.NYSE, ref levels3Starred );
         }
         else
         {
@@ -752,8 +752,7 @@ public class MainMenuCameraScript : MonoBehaviour
     }
 	
     /// <summary>
-    /// The flag given here decides which screen HideOptionsScreen puts back. Despite the field's
-    /// name, it records where Options was opened from.
+    /// The flag given here decides which screen HideOptionsScreen puts back.
     /// </summary>
     public static void ShowOptionsScreen( bool fromLevelSelect )
     {
@@ -772,12 +771,12 @@ public class MainMenuCameraScript : MonoBehaviour
         pos.z = OPTION_SCREEN_ONSCREEN_Z;
         transOptionsScreen.position = pos;
 		
-		creditsShownFromLevelSelect = fromLevelSelect;
+		optionsShownFromLevelSelect = fromLevelSelect;
     }
 
     public static void HideOptionsScreen()
     {
-		if( creditsShownFromLevelSelect )
+		if( optionsShownFromLevelSelect )
 		{
 			Vector3 pos2 = levelSelectMenuPos;
         	// Going back to level select puts the menu back where ShowOptionsScreen found it, at
