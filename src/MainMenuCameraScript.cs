@@ -909,8 +909,7 @@ public class MainMenuCameraScript : MonoBehaviour
         pos.y = LOADING_SCREEN_ONSCREEN_Y;
         statLoadingScreenHolder.position = pos;
         pos = statLevelSelectMenu.position;
-        // 850 is the same value as LEVEL_SELECT_SCREEN_OFFSCREEN_Z.
-        pos.z = 850;
+        pos.z = LEVEL_SELECT_SCREEN_OFFSCREEN_Z;
         statLevelSelectMenu.position = pos;
         
         yield return new WaitForSeconds( 3f );
