@@ -212,7 +212,7 @@ public class MainMenuCameraScript : MonoBehaviour
 	private Transform playFBButton;
     #endregion
 	
-	#region Resoultion Adjustment
+	#region Resolution Adjustment
 	/// <summary>
 	/// On tall screens the exit point moves 70 units further out so the wider view does not show
 	/// the portrait; a normal screen gives -909, a tall one -979.
@@ -439,7 +439,7 @@ public class MainMenuCameraScript : MonoBehaviour
     }
 	#endregion
 
-    #region AppLift Ad Events
+    #region HeyZap Ad Events
     /// <summary>
     /// Only the "failed" and "fetch_failed" states do anything: both show an AppFlood full-screen
     /// ad instead. The other states are received and ignored.
@@ -1267,7 +1267,7 @@ public class MainMenuCameraScript : MonoBehaviour
 			case StoryBoardStep.AfterSpeech8Wait:
 				if( ( Time.time - titanWaitTime ) > 2.4f )
 				{
-					//Hide syeech
+					// Hide speech
 					charName.text = string.Empty;
     				statSpeechBox.ClearText();
 					storyboardStep = StoryBoardStep.EinsteinEggheadSlide;
@@ -1364,7 +1364,7 @@ public class MainMenuCameraScript : MonoBehaviour
 			case StoryBoardStep.AfterSpeech10Wait:
 				if( ( Time.time - titanWaitTime ) > 2.3f )
 				{
-					// Hide syeech
+					// Hide speech
 					charName.text = string.Empty;
     				statSpeechBox.ClearText();
 					storyboardStep = StoryBoardStep.FilcherSlide3;
